@@ -62,6 +62,9 @@ namespace Translation
 
         void LoadTranslations()
         {
+            if (!File.Exists(FILE))
+                return;
+
             string[] lines = File.ReadAllLines(FILE, Encoding.UTF8);
 
             foreach (string line in lines)
