@@ -87,17 +87,17 @@ namespace Translation
 
         void SetText(Text label)
         {
-            if (IsNotValidString(((_Text)label).text))
+            if (IsNotValidString(label.text))
                 return;
 
             // Line breaks become two-character codes so multi-line text fits on one file line,
             // e.g. "A\r\nB" becomes "A0D0AB".
-            string text = Encode(((_Text)label).text.Trim());
+            string text = Encode(label.text.Trim());
 
             if (translations.ContainsKey(text))
             {
                 if (!string.IsNullOrEmpty(translations[text]))
-                    ((_Text)label).text = translations[text];
+                    label.text = translations[text];
             }
             else if (bFindMore)
             {
