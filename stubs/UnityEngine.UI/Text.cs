@@ -4,11 +4,11 @@ using System;
 
 namespace UnityEngine.UI
 {
-    public class _Text
+    public class Text
     {
         string current;
 
-        protected _Text(string text)
+        public Text(string text)
         {
             current = text;
         }
@@ -21,13 +21,6 @@ namespace UnityEngine.UI
                 current = value;
                 Translation.Text.TextChanged(this);
             }
-        }
-    }
-
-    public class Text : _Text
-    {
-        public Text(string text) : base(text)
-        {
         }
 
         public void Start()
